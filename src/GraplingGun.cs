@@ -72,11 +72,11 @@ public class GraplingGun : MonoBehaviour
 
     void Aim()
     {
-        Vector3 playerTransform = this.transform.position;
+        Vector3 playerPosition = this.transform.position;
         // The ray depth is minus the camera's z, so the unprojected point lands on the z = 0 plane
         // where the player sits; a zero depth would return the camera position instead.
-        Vector3 aimDir = (cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -cam.transform.position.z)) - playerTransform).normalized;
-        root.position = playerTransform + aimDir * 0.75f;
+        Vector3 aimDir = (cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -cam.transform.position.z)) - playerPosition).normalized;
+        root.position = playerPosition + aimDir * 0.75f;
         root.up = aimDir;
     }
 
@@ -92,10 +92,10 @@ public class GraplingGun : MonoBehaviour
     {
         grappling = true;
         Vector2 mousePos = cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -cam.transform.position.z));
-        Vector3 playerTransform = transform.position;
-        Vector2 dirToGrapple = (mousePos - (Vector2)playerTransform).normalized;
+        Vector3 playerPosition = transform.position;
+        Vector2 dirToGrapple = (mousePos - (Vector2)playerPosition).normalized;
 
-        RaycastHit2D hit = Physics2D.Raycast(playerTransform, dirToGrapple, maxDistance, grappleMask);
+        RaycastHit2D hit = Physics2D.Raycast(playerPosition, dirToGrapple, maxDistance, grappleMask);
         if (hit)
         {
             grapplePoint = hit.point;
@@ -104,7 +104,7 @@ public class GraplingGun : MonoBehaviour
         {
             // A miss still gets an endpoint at full range so the rope's far end has a position,
             // though StopGrapple keeps the line hidden.
-            grapplePoint = playerTransform + (Vector3)dirToGrapple * maxDistance;
+            grapplePoint = playerPosition + (Vector3)dirToGrapple * maxDistance;
             StopGrapple();
         }
         lr.SetPosition(1, grapplePoint);
